@@ -1,0 +1,33 @@
+using Serilog.Core;
+using Serilog.Events;
+using System;
+using Resto.Front.Api;
+
+namespace Plugin.LogEventSinks
+{
+    /// <summary>
+    /// Forwards Serilog events to the register's own log.
+    /// </summary>
+    public class IikoSink : ILogEventSink
+    {
+        private readonly IFormatProvider _formatProvider;
+
+        public IikoSink(
+            IFormatProvider formatProvider)
+        {
+            _formatProvider = formatProvider;
+        }
+
+        public void Emit(LogEvent logEvent)
+        {
+            var message = logEvent.RenderMessage(_formatProvider);
+
+            // Error keeps the exception if present; Information maps to Info; Verbose, Debug,
+            // Warning and Fatal all go to Warn.
+            if (logEvent.Level == LogEventLevel.Error && logEvent.Exception != null) PluginContext.Log.Error(message, logEvent.Exception);
+            else if (logEvent.Level == LogEventLevel.Error) PluginContext.Log.Error(message);
+            else if (logEvent.Level == LogEventLevel.Information) PluginContext.Log.Info(message);
+            else PluginContext.Log.Warn(message);
+        }
+    }
+}
