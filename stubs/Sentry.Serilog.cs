@@ -1,0 +1,67 @@
+// Small replacement for the Sentry.Serilog package, which is not served here: a Serilog sink that
+// hands events and breadcrumbs to the Sentry SDK.
+using System;
+using Sentry;
+using Sentry.Serilog;
+using Serilog.Configuration;
+using Serilog.Core;
+using Serilog.Events;
+
+namespace Sentry.Serilog
+{
+    public class SentrySerilogOptions : SentryOptions
+    {
+        public LogEventLevel MinimumBreadcrumbLevel { get; set; } = LogEventLevel.Information;
+        public LogEventLevel MinimumEventLevel { get; set; } = LogEventLevel.Error;
+    }
+
+    /// <summary>
+    /// Initialises the Sentry SDK; Dispose flushes what is pending and closes it.
+    /// </summary>
+    public sealed class SentrySink : ILogEventSink, IDisposable
+    {
+        // Indexed by LogEventLevel: Verbose, Debug, Information, Warning, Error, Fatal.
+        private static readonly SentryLevel[] EventLevels = { SentryLevel.Debug, SentryLevel.Debug, SentryLevel.Info, SentryLevel.Warning, SentryLevel.Error, SentryLevel.Fatal };
+        private static readonly BreadcrumbLevel[] BreadcrumbLevels = { BreadcrumbLevel.Debug, BreadcrumbLevel.Debug, BreadcrumbLevel.Info, BreadcrumbLevel.Warning, BreadcrumbLevel.Error, BreadcrumbLevel.Fatal };
+
+        private readonly SentrySerilogOptions _options;
+        private readonly IDisposable _sdk;
+
+        public SentrySink(SentrySerilogOptions options)
+        {
+            _options = options;
+            _sdk = SentrySdk.Init(options);
+        }
+
+        public void Emit(LogEvent logEvent)
+        {
+            var message = logEvent.RenderMessage();
+            if (logEvent.Level >= _options.MinimumEventLevel)
+            {
+                SentrySdk.CaptureEvent(new SentryEvent(logEvent.Exception) { Message = new SentryMessage { Message = logEvent.MessageTemplate.Text, Formatted = message }, Level = EventLevels[(int)logEvent.Level] });
+            }
+            if (logEvent.Level >= _options.MinimumBreadcrumbLevel)
+            {
+                SentrySdk.AddBreadcrumb(message, level: BreadcrumbLevels[(int)logEvent.Level]);
+            }
+        }
+
+        public void Dispose()
+        {
+            _sdk.Dispose();
+        }
+    }
+}
+
+namespace Serilog
+{
+    public static class SentrySinkExtensions
+    {
+        public static LoggerConfiguration Sentry(this LoggerSinkConfiguration loggerConfiguration, Action<SentrySerilogOptions> configure)
+        {
+            var options = new SentrySerilogOptions();
+            configure(options);
+            return loggerConfiguration.Sink(new SentrySink(options));
+        }
+    }
+}
